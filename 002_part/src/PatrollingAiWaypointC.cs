@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PatrollingAiWaypointC : MonoBehaviour {
+
+	public float idleDuration;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerInputControllerC : MonoBehaviour {
+
+	public bool unableToMove;
+}
