@@ -183,6 +183,7 @@ public class AnimalGameController : MonoBehaviour {
 	public void MarkLevelCompleted() {
 		MadLevelManager.MadLevelProfile.SetCompleted(MadLevelManager.MadLevel.currentLevelName, true);
 		completed = true;
+		StartCoroutine (WaitForAnimation ());
 	}
 
 	/// <summary>
