@@ -32,14 +32,14 @@ namespace UnityEngine
             if (!(o is null)) o.destroyed = true;
         }
 
-        public static T FindObjectOfType<T>() =>
-            GameObject.all.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() => GameObject.live.OfType<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
     {
         internal static readonly List<GameObject> all = new List<GameObject>();
         internal readonly List<Component> components = new List<Component>();
+        internal static IEnumerable<Component> live => all.Where(g => g.activeSelf).SelectMany(g => g.components);
         public readonly Transform transform;
         public string tag = "Untagged";
         public bool activeSelf { get; private set; } = true;
@@ -127,8 +127,7 @@ namespace UnityEngine
         {
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
-            var live = GameObject.all.Where(g => g.activeSelf).SelectMany(g => g.components)
-                .OfType<MonoBehaviour>().Where(m => m.enabled).ToList();
+            var live = GameObject.live.OfType<MonoBehaviour>().Where(m => m.enabled).ToList();
             live.ForEach(m => m.Wake());
             foreach (var m in live.Where(m => m && !m.started))
             {
