@@ -114,6 +114,10 @@ namespace UnityEngine
                 Engine.routines.Add((this, routine, Time.time + (routine.Current is WaitForSeconds w ? w.seconds : 0)));
         }
 
+        // The compiler names an iterator's class <Method>d__N.
+        public void StopCoroutine(string methodName) =>
+            Engine.routines.RemoveAll(r => r.owner == this && r.routine.GetType().Name.StartsWith($"<{methodName}>"));
+
         public static void print(object message) => Console.WriteLine(message);
     }
 

@@ -208,6 +208,11 @@ public class GameTests
         AssertControls(game, true);
         Assert.False(game._pauseCanvas.activeSelf);
         Assert.Equal(1, Time.timeScale);
+        game.Pause();
+        Scenes.Run(0.5f);
+        game.Resume();
+        Scenes.Run(1f);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -304,8 +309,9 @@ public class GameTests
     {
         Level("Level 1");
         Player.GetComponent<StatusC>().health = 60;
+        Player.GetComponent<StatusC>().maxHealth = 120;
         Scenes.Run(0.1f);
-        Assert.Equal(0.6, Find<PlayerFunctions>().sl.value, 3);
+        Assert.Equal(0.5, Find<PlayerFunctions>().sl.value, 3);
         var food = new GameObject("Fly") { tag = "EatUp" }.AddComponent<Collider>();
         Player.SendMessage("OnTriggerEnter", food);
         Player.SendMessage("OnTriggerExit", new GameObject("Stone").AddComponent<Collider>());

@@ -158,6 +158,7 @@ public class AnimalGameController : MonoBehaviour {
 	{
 		UpdateControll (true);
 		_pauseCanvas.SetActive (false);
+		StopCoroutine ("PausedIE");
 		// Restores the scaled time frozen by PausedIE.
 		Time.timeScale = 1;
 	}

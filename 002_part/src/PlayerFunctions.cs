@@ -6,14 +6,13 @@ public class PlayerFunctions : MonoBehaviour {
 	public Slider sl; 
 	// Use this for initialization
 	void Start () {
-		// Start uses health over maxHealth. From the first Update the slider shows health/100, so
-		// 50 health reads 0.5.
-		sl.value = (GetComponent<StatusC> ().health/GetComponent<StatusC>().maxHealth); 
+		// The slider shows health over maxHealth, at start and each frame.
+		sl.value = ((float)GetComponent<StatusC> ().health/GetComponent<StatusC>().maxHealth); 
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		sl.value = GetComponent<StatusC> ().health/100f; 
+		sl.value = GetComponent<StatusC> ().health/(float)GetComponent<StatusC>().maxHealth; 
 	}
 
 	void OnTriggerEnter(Collider other)
