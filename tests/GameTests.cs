@@ -1,4 +1,4 @@
-// One test a job of shared/JOBS.md, on the scenes that the example builds, then the rules they rest on.
+// One test for each thing the scripts do, on the scenes that the example builds, then the rules they rest on.
 // The engine stand-in is static state: the tests of this one class run one at a time, each from a clean state.
 using System;
 using System.IO;
